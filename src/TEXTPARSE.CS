@@ -156,6 +156,7 @@ namespace Library
       //Declare
       TextParseWord w = new TextParseWord();
       String symbols = "():;=+-*/<>!";
+      String stops = " \t\r\n\"'[]" + symbols;
       int n = this.text.Length;
       int start = this.cursor.position;
       char c = this.text[start];
@@ -185,7 +186,7 @@ namespace Library
       {
         //Plain word
         int end = start + 1;
-        while (end < n && (" \t\r\n\"'[]" + symbols).IndexOf(this.text[end]) < 0)
+        while (end < n && stops.IndexOf(this.text[end]) < 0)
           end++;
         w.text = this.text.Substring(start, end - start);
         w.type = this.TypeOf(w.text);
